@@ -359,10 +359,10 @@ public class MissionManager : MonoBehaviour
             }
         }
 
-        // A mission whose stored progress already meets its point number is completed at load
+        // A mission whose stored progress already meets its target number is completed at load
         // time. FinishMission then moves currentMission forward, so this check runs only once per
         // start.
-        if (currentMission < missionStrings.Length && progress >= missionPointNumbers[currentMission])
+        if (currentMission < missionStrings.Length && progress >= missionTargetNumbers[currentMission])
         {
             FinishMission();
         }

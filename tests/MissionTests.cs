@@ -48,4 +48,12 @@ public class MissionTests
         Assert.Equal("N/A", Bar(3).progressText.text);
         Assert.Equal(m.nextMissionBarColor, Bar(3).barImg.color);
     }
+
+    [Fact]
+    public void ReloadKeepsAMissionCurrentUntilItsTargetIsMet()
+    {
+        Load(3, 2);
+        Assert.Equal(3, MissionManager.currentMission);
+        Assert.Equal("2/3", Bar(4).progressText.text);
+    }
 }
