@@ -33,7 +33,7 @@ public static class Program
                 scene = GameScene.Run(int.Parse(words[1]), int.Parse(words[2]), words.Length > 3 && words[3] == "ad");
                 Console.WriteLine(scene.continuePopup.activeSelf ? "continue offered" : scene.gameOverPanel.activeSelf ? "game over" : "the run goes on");
             }
-            else if (line.Trim() == "skip")
+            else if (words.Length == 1 && words[0] == "skip")
             {
                 scene.missionManager.SkipMission();
             }
@@ -44,7 +44,7 @@ public static class Program
                     Console.WriteLine("claim button of mission " + words[1] + " is not shown");
                 }
             }
-            else if (line.Trim() == "missions")
+            else if (words.Length == 1 && words[0] == "missions")
             {
                 scene.missionManager.GoToCurrentMissionPos();
                 Console.WriteLine("scroll position " + scene.missionManager.missionScrollRect.verticalNormalizedPosition.ToString("0.000"));
