@@ -635,6 +635,7 @@ public class MissionManager : MonoBehaviour
             misisonBarGUIs[currentMission].numberBGCircle.color = Color.white;
             misisonBarGUIs[currentMission].numberText.color = currentMissionBarColor;
             misisonBarGUIs[currentMission].gemIconRectTransform.gameObject.SetActive(true);
+            skipBtnHolderRectTransform.anchoredPosition = misisonBarGUIs[currentMission].missionBarRectTransform.anchoredPosition;
             missionStatusText.text = misisonBarGUIs[currentMission].missionText.text + "\n" + misisonBarGUIs[currentMission].progressText.text;
         }
         else

@@ -26,14 +26,14 @@ public class NoRegretCollider : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D other)
     {
-        // Here the 30% score check gates the whole kill, so lower-scoring runs that linger in the
-        // trigger are not ended by it.
-        if (SceneManager.score >= PlayerPrefs.GetInt("HiScore") * 0.3f && SceneManager.gameState == "Scene" && CharacterManager.isAlive && other.tag == "Character")
+        // A character that lingers in the trigger is killed as on enter; the 30% score check gates
+        // only the continue offer.
+        if (SceneManager.gameState == "Scene" && CharacterManager.isAlive && other.tag == "Character")
         {
             Managers.characterManager.wrongWayObj.SetActive(true);
             Managers.characterManager.Die();
             Managers.characterManager.shieldAnim.SetTrigger("Disappear");
-            if (!SceneManager.alreadyContinued && Managers.adsManager.HasIncentivizedAds())
+            if (SceneManager.score >= PlayerPrefs.GetInt("HiScore") * 0.3f && !SceneManager.alreadyContinued && Managers.adsManager.HasIncentivizedAds())
             {
                 Managers.sceneManager.ShowContinuePopup();
             }

@@ -58,6 +58,7 @@ public class MissionTests
         Assert.Equal("DONE", Bar(1).progressText.text);
         Assert.True(Bar(1).claimBtnRectTransform.gameObject.activeSelf);
         Assert.Equal("0/2", Bar(2).progressText.text);
+        Assert.Equal(Bar(2).missionBarRectTransform.anchoredPosition, scene.missionManager.skipBtnHolderRectTransform.anchoredPosition);
     }
 
     [Fact]
@@ -260,15 +261,15 @@ public class MissionTests
     }
 
     [Fact]
-    public void StayingInTheZoneKillsOnlyAGoodScore()
+    public void StayingInTheZoneKillsAndOffersContinueOnlyForAGoodScore()
     {
         PlayerPrefs.SetInt("HiScore", 100);
         GameScene scene = new GameScene();
         SceneManager.score = 29;
+        scene.adsManager.rewardedAdReady = true;
         scene.noRegretCollider.gameObject.SendMessage("OnTriggerStay2D", scene.character);
-        Assert.True(CharacterManager.isAlive);
-        SceneManager.score = 31;
-        scene.noRegretCollider.gameObject.SendMessage("OnTriggerStay2D", scene.character);
+        Assert.False(CharacterManager.isAlive);
         Assert.True(scene.gameOverPanel.activeSelf);
+        Assert.False(scene.continuePopup.activeSelf);
     }
 }
