@@ -261,7 +261,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void StayingInTheZoneKillsAndOffersContinueOnlyForAGoodScore()
+    public void StayingInTheZoneKillsALowScoreWithNoContinue()
     {
         PlayerPrefs.SetInt("HiScore", 100);
         GameScene scene = new GameScene();
