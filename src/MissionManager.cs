@@ -655,7 +655,7 @@ public class MissionManager : MonoBehaviour
         CharacterManager.gem += missionRewardGems[index];
         PlayerPrefs.SetInt("Gem", CharacterManager.gem);
         // All gem labels on the screen are set to the same new total in one chained assignment.
-        string coinsText = Managers.sceneManager.gemText.text = Managers.characterManager.gemText.text = gemText.text = CharacterManager.gem.ToString();
+        Managers.sceneManager.gemText.text = Managers.characterManager.gemText.text = gemText.text = CharacterManager.gem.ToString();
         misisonBarGUIs[index].claimBtnRectTransform.gameObject.SetActive(false);
         misisonBarGUIs[index].checkedIconRectTransform.gameObject.SetActive(true);
         misisonBarGUIs[index].gemIconRectTransform.gameObject.SetActive(false);
