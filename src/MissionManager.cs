@@ -191,7 +191,7 @@ public class MissionManager : MonoBehaviour
         {
             skipBtnTitleText.fontSize = 58;
             missionBarGUIPrefab.claimBtnText.fontSize = 40;
-            if ((float)Screen.height / (float)Screen.width > 1.98f)
+            if ((float)Screen.height / Screen.width > 1.98f)
             {
                 missionBarGUIPrefab.claimBtnTextRectTransform.anchoredPosition = 68f * Vector2.right + missionBarGUIPrefab.claimBtnTextRectTransform.anchoredPosition.y * Vector2.up;
                 btnSkipTextRectTransform.anchoredPosition = 46f * Vector2.right + btnSkipTextRectTransform.anchoredPosition.y * Vector2.up;
@@ -205,13 +205,13 @@ public class MissionManager : MonoBehaviour
 
         // Three layout bands by height/width: above 1.98, 1.48 to 1.68, and up to 1.48. Ratios
         // from 1.68 to 1.98 keep the prefab's own positions.
-        if ((float)Screen.height / (float)Screen.width > 1.98f)
+        if ((float)Screen.height / Screen.width > 1.98f)
         {
             skipBtnRectTransform.anchoredPosition = Vector2.right * 616f + Vector2.up * skipBtnRectTransform.anchoredPosition.y;
         }
-        else if ((float)Screen.height / (float)Screen.width > 1.48f)
+        else if ((float)Screen.height / Screen.width > 1.48f)
         {
-            if ((float)Screen.height / (float)Screen.width < 1.68f)
+            if ((float)Screen.height / Screen.width < 1.68f)
             {
                 skipBtnRectTransform.anchoredPosition = Vector2.right * 944f + Vector2.up * skipBtnRectTransform.anchoredPosition.y;
             }
@@ -221,7 +221,7 @@ public class MissionManager : MonoBehaviour
             skipBtnRectTransform.anchoredPosition = Vector2.right * 1030f + Vector2.up * skipBtnRectTransform.anchoredPosition.y;
         }
 
-        if ((float)Screen.height / (float)Screen.width > 1.98f)
+        if ((float)Screen.height / Screen.width > 1.98f)
         {
             missionBarGUIPrefab.missionBarRectTransform.anchoredPosition = Vector2.right * 220f + Vector2.up * missionBarGUIPrefab.missionBarRectTransform.anchoredPosition.y;
             missionBarGUIPrefab.claimBtnRectTransform.anchoredPosition = Vector2.right * 476f + Vector2.up * missionBarGUIPrefab.claimBtnRectTransform.anchoredPosition.y;
@@ -231,9 +231,9 @@ public class MissionManager : MonoBehaviour
             missionBarGUIPrefab.skippedTextRectTransform.anchoredPosition = Vector2.right * 512f + Vector2.up * missionBarGUIPrefab.skippedTextRectTransform.anchoredPosition.y;
             missionBarGUIPrefab.missionTextRectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 360f);
         }
-        else if ((float)Screen.height / (float)Screen.width > 1.48f)
+        else if ((float)Screen.height / Screen.width > 1.48f)
         {
-            if ((float)Screen.height / (float)Screen.width < 1.68f)
+            if ((float)Screen.height / Screen.width < 1.68f)
             {
                 missionBarGUIPrefab.missionBarRectTransform.anchoredPosition = Vector2.right * 38f + Vector2.up * missionBarGUIPrefab.missionBarRectTransform.anchoredPosition.y;
                 missionBarGUIPrefab.claimBtnRectTransform.anchoredPosition = Vector2.right * 748f + Vector2.up * missionBarGUIPrefab.claimBtnRectTransform.anchoredPosition.y;
@@ -607,7 +607,7 @@ public class MissionManager : MonoBehaviour
         // currentMission 40, the value is 1 - (40 - 3) / (88 - 6), about 0.549. Early missions
         // give values above 1 and the last few give values below 0, which ScrollRect clamps. If
         // visibleMissionCount equals the mission count, the divisor is zero.
-        missionScrollRect.verticalNormalizedPosition = 1f - ((float)currentMission - (float)visibleMissionCount * 0.5f) / ((float)missionStrings.Length - (float)visibleMissionCount);
+        missionScrollRect.verticalNormalizedPosition = 1f - (currentMission - visibleMissionCount * 0.5f) / (missionStrings.Length - visibleMissionCount);
     }
 
     public void FinishMission()
