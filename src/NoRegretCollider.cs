@@ -28,19 +28,6 @@ public class NoRegretCollider : MonoBehaviour
     {
         // A character that lingers in the trigger is killed as on enter; the 30% score check gates
         // only the continue offer.
-        if (SceneManager.gameState == "Scene" && CharacterManager.isAlive && other.tag == "Character")
-        {
-            Managers.characterManager.wrongWayObj.SetActive(true);
-            Managers.characterManager.Die();
-            Managers.characterManager.shieldAnim.SetTrigger("Disappear");
-            if (SceneManager.score >= PlayerPrefs.GetInt("HiScore") * 0.3f && !SceneManager.alreadyContinued && Managers.adsManager.HasIncentivizedAds())
-            {
-                Managers.sceneManager.ShowContinuePopup();
-            }
-            else
-            {
-                Managers.sceneManager.LoadGameOver();
-            }
-        }
+        OnTriggerEnter2D(other);
     }
 }
